@@ -1,0 +1,378 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.ComponentModel;
+using System.IO;
+using System.Windows.Forms;
+using System.Drawing.Drawing2D;
+using System.Threading;
+using FileBox;
+using MultiLanguage;
+using System.Diagnostics;
+using iTunes;
+using _galviVio.Manager;
+namespace Exportppt
+{
+    public class FormProgress3 : FormBaseSmall
+    {
+        private IContainer components = null;
+        private System.Windows.Forms.Timer timer1;
+        private System.Windows.Forms.Timer timer2;
+        private PictureBox pictureBox1;
+        private Label label2;
+        private ProgressBar progressBar1;
+        private Label label1;
+        private Button button1;
+        private CreatePPT cp = new CreatePPT();
+        private bool IsFinished=false;
+        public FormProgress3()
+        {
+            InitializeComponent();
+        }
+        public FormProgress3(string _file, string[] _files)
+        {
+            InitializeComponent();
+            this.label2.Text = _file;
+            this.file = _file;
+            files = _files;
+            int length1 = _files.Length;
+            files2 = new string[length1];
+            this.length = _files.Length;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            components = new Container();
+            ComponentResourceManager resources = new ComponentResourceManager(typeof(FormProgress3));
+            timer1 = new System.Windows.Forms.Timer(components);
+            timer2 = new System.Windows.Forms.Timer(components);
+            pictureBox1 = new PictureBox();
+            label2 = new Label();
+            progressBar1 = new ProgressBar();
+            label1 = new Label();
+            button1 = new Button();
+            panelMiddleCenter.SuspendLayout();
+            ((ISupportInitialize)pictureBox1).BeginInit();
+            base.SuspendLayout();
+            panelMiddleCenter.BackColor = Color.FromArgb(224, 224, 224);
+            panelMiddleCenter.Controls.Add(button1);
+            panelMiddleCenter.Controls.Add(pictureBox1);
+            panelMiddleCenter.Controls.Add(label2);
+            panelMiddleCenter.Controls.Add(progressBar1);
+            panelMiddleCenter.Controls.Add(label1);
+            panelMiddleCenter.Size = new Size(446, 86);
+            panelTopCenter.Size = new Size(444, 26);
+            panelBottomCenter.Size = new Size(445, 24);
+            timer1.Interval = 200;
+            timer1.Tick += new EventHandler(timer1_Tick);
+            timer2.Tick += new EventHandler(timer2_Tick);
+            pictureBox1.Image = (Image)resources.GetObject("pictureBox1.Image");
+            pictureBox1.Location = new Point(11, 11);
+            pictureBox1.Name = "pictureBox1";
+            pictureBox1.Size = new Size(42, 41);
+            pictureBox1.SizeMode = PictureBoxSizeMode.StretchImage;
+            pictureBox1.TabIndex = 18;
+            pictureBox1.TabStop = false;
+            label2.AutoSize = true;
+            label2.Font = new Font("Arial", 11f, FontStyle.Regular, GraphicsUnit.Pixel);
+            label2.Location = new Point(59, 14);
+            label2.Name = "label2";
+            label2.Size = new Size(58, 14);
+            label2.TabIndex = 17;
+            label2.Text = "c:\\\\abc.ppt";
+            progressBar1.BackColor = SystemColors.Control;
+            progressBar1.Location = new Point(12, 59);
+            progressBar1.Name = "progressBar1";
+            progressBar1.Size = new Size(375, 19);
+            progressBar1.TabIndex = 16;
+            label1.AutoSize = true;
+            label1.Font = new Font("Arial", 11f, FontStyle.Regular, GraphicsUnit.Pixel);
+            label1.Location = new Point(59, 35);
+            label1.Name = "label1";
+            label1.Size = new Size(298, 14);
+            label1.TabIndex = 15;
+            label1.Text = "该文件正在生成中,完成后会自动关闭提示窗口,请稍候...";
+            button1.BackColor = SystemColors.Control;
+            button1.FlatStyle = FlatStyle.Popup;
+            button1.Font = new Font("Arial", 11f, FontStyle.Regular, GraphicsUnit.Pixel);
+            button1.Location = new Point(391, 58);
+            button1.Name = "button1";
+            button1.Size = new Size(51, 21);
+            button1.TabIndex = 19;
+            button1.Text = "取消";
+            button1.UseVisualStyleBackColor = false;
+            button1.Click += new EventHandler(button1_Click_1);
+            base.AutoScaleMode = AutoScaleMode.None;
+            this.BackColor = Color.FromArgb(235, 233, 237);
+            base.ClientSize = new Size(450, 136);
+            base.Icon = (Icon)resources.GetObject("$this.Icon");
+            base.MaximizeBox = false;
+            base.MinimizeBox = false;
+            base.Name = "FormProgress3";
+            base.StartPosition = FormStartPosition.CenterScreen;
+            this.Text = "生成Powerpoint文件中 ...";
+            this.FormClosed += new FormClosedEventHandler(FormProgress3_FormClosed);
+            this.Load += new EventHandler(FormProgress3_Load);
+            panelMiddleCenter.ResumeLayout(false);
+            panelMiddleCenter.PerformLayout();
+            ((ISupportInitialize)pictureBox1).EndInit();
+            base.ResumeLayout(false);
+        }
+
+        private void button1_Click(object sender, System.EventArgs e)
+        {
+
+        }
+        private void timer1_Tick(object sender, System.EventArgs e)
+        {
+            if (this.progressBar1.Value == 100)
+                this.progressBar1.Value = 0;
+            else
+                this.progressBar1.Value = this.progressBar1.Value + 10;
+        }
+     
+        #region 声明变量
+        private HandleForm interfaceHandleForm;
+        private Thread workerThread1;
+        #endregion
+        #region Form Load
+        private void FormProgress3_Load(object sender, System.EventArgs e)
+        {
+            MyLang.ShowLanguage(this, null);
+            interfaceHandleForm = new HandleForm(CloseForm);
+            tempfilepath = Application.StartupPath + "\\tools\\temp";
+           
+            this.timer2.Enabled = true;
+        }
+        #endregion
+
+        #region 进度条显示
+        private delegate void HandleForm(bool bl);
+        private void FinishSend(object sender, System.EventArgs e)
+        {
+            int i = (int)sender;
+            if (i != 999)
+            {
+                UpdateValue(i, this.length);
+            }
+        }
+        #endregion
+
+        #region 设置进度条值
+        public void UpdateValue(int i, int length)
+        {
+            //进度值计算 
+            this.progressBar1.Value = (int)Convert.ToInt16(100f * (i + 1) / length);
+            Application.DoEvents();
+        }
+        #endregion
+        #region printf
+        private int length;
+        private string[] files;
+        private string[] files2;
+        private string file;
+        private string tempfilepath;
+        private void timer2_Tick(object sender, EventArgs e)
+        {
+            timer2.Enabled = false;
+            StartProcess();
+            if (IsFinished)
+            {
+                try
+                {
+                    if (Directory.Exists(tempfilepath))
+                        Directory.Delete(tempfilepath, true);
+                }
+                catch { 
+                
+                }
+                this.Close();
+                return;
+            }
+            label1.Text = MyLang.ReadEntry("f064", "form");
+            timer1.Enabled = true;
+            this.button1.Enabled = false;
+            workerThread1 = new Thread(new ThreadStart(run));
+            workerThread1.Start();
+        }
+        private void StartProcess()
+        {
+            if (!Directory.Exists(tempfilepath))
+            {
+                Directory.CreateDirectory(tempfilepath);
+            }
+            label1.Text=MyLang.ReadEntry("f065", "form");
+            for (int i = 0; i < files.Length; i++)
+            {
+                if (IsFinished)
+                    return;
+                try
+                {
+                    files2[i] = ResizeImage(files[i], i); ;
+                }catch{
+                
+                }
+                    progressBar1.Value = 100*(i + 1)/files.Length;
+                    Application.DoEvents();
+            }
+        }
+        private string ResizeImage(string file,int index)
+        {
+            string newfilename="_";
+            string saveImagePath = tempfilepath + "\\" + Path.GetFileName(file);
+            while(File.Exists(saveImagePath))
+            {
+                saveImagePath = tempfilepath + "\\" + newfilename+Path.GetFileName(file);
+                newfilename+="_";
+            }
+            int newWidth=0;
+            int newHeight=0;
+            Bitmap sourceImage = null;
+            if (file.ToLower().Trim().Substring(file.Length - 3, 3) == "psd")
+            {
+                SimplePsd.CPSD cpsd = new SimplePsd.CPSD();
+                int n = cpsd.Load(file);
+                if (n == 0)
+                {
+                    cpsd.GetCompression();
+                    sourceImage = Image.FromHbitmap(cpsd.GetHBitmap()) as Bitmap;
+                }
+
+            }
+            else
+            {
+                sourceImage = (Bitmap)Image.FromFile(file, false);
+                //如果jpg文件,并且带有横排信息,那么转换过来
+                if (file.ToLower().Trim().Substring(file.Length - 3, 3) == "jpg")
+                {
+                    RotateFlipType rotateFlipType = RotateFlipType.RotateNoneFlipNone;
+                    PropertyItem[] data = sourceImage.PropertyItems;
+                    for (int i = 0; i < data.Length; i++)
+                    {
+                        PropertyItem item = data[i];
+                        if (item.Id == 274)
+                        {
+                            if (item.Value[0] == 6)
+                            {
+                                item.Value[0] = 1;
+                                sourceImage.SetPropertyItem(item);
+                                rotateFlipType = RotateFlipType.Rotate90FlipNone;
+                            }
+                            if (item.Value[0] == 8)
+                            {
+                                item.Value[0] = 1;
+                                sourceImage.SetPropertyItem(item);
+                                rotateFlipType = RotateFlipType.Rotate270FlipNone;
+                            }
+                        }
+                    }
+                    if (rotateFlipType != RotateFlipType.RotateNoneFlipNone)
+                    {
+                        sourceImage.RotateFlip(rotateFlipType);
+                    }
+                }
+            }
+            
+            Size size1 = new Size(sourceImage.Width, sourceImage.Height);
+            if ((size1.Width > 1280) || (size1.Height > 960))
+            {
+                float Scale1 = Math.Min(((float)1280) / ((float)size1.Width), ((float)960) / ((float)size1.Height));
+                newWidth = Convert.ToInt16(size1.Width * Scale1);
+                newHeight = Convert.ToInt16(size1.Height * Scale1);
+            }
+            else
+            {
+                newWidth = size1.Width;
+                newHeight = size1.Height;
+            }
+            
+            Image _tempfile = DoResize(sourceImage, new Size(newWidth, newHeight));
+            sourceImage.Dispose();
+            sourceImage = null;
+            ImageCodecInfo[] info = ImageCodecInfo.GetImageEncoders();
+            EncoderParameters ep = new EncoderParameters(1);
+            ep.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, 90L);
+
+            _tempfile.Save(saveImagePath, info[1], ep);
+            _tempfile.Dispose();
+            _tempfile = null;
+            return saveImagePath;
+        }
+        private Bitmap DoResize(Image image, Size _size)
+        {
+            Bitmap b = new Bitmap(_size.Width, _size.Height);
+            Graphics g = Graphics.FromImage(b);
+            g.InterpolationMode = InterpolationMode.Default;
+            try
+            {
+                g.SmoothingMode = SmoothingMode.HighQuality;
+                g.PixelOffsetMode = PixelOffsetMode.HighQuality;
+                g.CompositingQuality = CompositingQuality.HighQuality;
+                Rectangle rectangle = new Rectangle(0, 0, b.Width, b.Height);
+                g.DrawImage(image, rectangle, 0, 0, image.Width, image.Height, GraphicsUnit.Pixel);
+            }
+            finally
+            {
+                g.Dispose();
+            }
+            return b;
+        }
+        private void run()
+        {
+            cp.PPt_Template = Application.StartupPath + "\\tools\\Balloons.pot";
+            
+            try
+            {
+                cp.ShowPresentation(files2, file);
+                if (File.Exists(file))
+                {
+                    System.Threading.Thread.Sleep(500);
+                    Process.Start(file);
+                }
+            }
+            catch (Exception)
+            {
+
+            }
+          
+            this.BeginInvoke(interfaceHandleForm, new object[] { false });
+        }
+        #endregion
+
+        #region close Form
+        private void CloseForm(bool bl)
+        {
+            this.timer1.Enabled = bl;
+            progressBar1.Value = 100;
+            button1.Enabled = true;
+            button1.Text = MyLang.ReadEntry("c016", "Common1");
+            System.Windows.Forms.Application.DoEvents();
+            System.Threading.Thread.Sleep(300);
+            base.Close();
+        }
+        #endregion
+
+        private void FormProgress3_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            if(Directory.Exists(tempfilepath))
+            Directory.Delete(tempfilepath, true);
+        }
+
+        private void button1_Click_1(object sender, EventArgs e)
+        {
+            if (MessageBox.Show(MyLang.ReadEntry("f066","form"), MyLang.ReadEntry("c007", "Common1"), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
+                return;
+            IsFinished = true;
+
+        }
+    }
+}

@@ -1,0 +1,35 @@
+using System;
+using System.Windows.Forms;
+using iTunes;
+using System.Text.RegularExpressions;
+using FileBox;
+using MultiLanguage;
+namespace Exportppt
+{
+    static class Program
+    {
+        
+        [STAThread]
+        static void Main(string[] args)
+        {
+            ExportpptEntry entry = new ExportpptEntry();
+
+            if (args.Length > 0)
+            {
+
+                string _arg = args[0];
+                string[] _files; 
+                _files=Regex.Split(_arg, ">>", RegexOptions.IgnoreCase);
+                for (int i = 0; i < _files.Length; i++)
+                {
+                    _files[i] = _files[i].Replace("*", " ");
+                }
+                entry.CreateInstance(_files);
+            }
+            else
+            {
+                entry.CreateInstance(null);
+            }
+        }
+    }
+}
