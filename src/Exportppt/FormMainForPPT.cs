@@ -27,14 +27,14 @@ namespace Exportppt
             this.files = new string[2];
             this.files[0] = @"d:\1.jpg";
             this.files[1] = @"d:\2.jpg";
-            this.textBox1.Text = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + @"\Myppt.ppt";
+            this.textBox1.Text = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Myppt.ppt");
         }
 
         public FormMainForPPT(string[] _files)
         {
             this.InitializeComponent();
             this.files = _files;
-            this.textBox1.Text = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + @"\Myppt.ppt";
+            this.textBox1.Text = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Myppt.ppt");
             this.label1.Text = _files.Length + "" + MyLang.ReadEntry("c041", "Common1");
         }
 

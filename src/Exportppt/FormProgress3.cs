@@ -149,7 +149,7 @@ namespace Exportppt
         {
             MyLang.ShowLanguage(this, null);
             interfaceHandleForm = new HandleForm(CloseForm);
-            tempfilepath = Application.StartupPath + "\\tools\\temp";
+            tempfilepath = Path.Combine(Application.StartupPath, "tools", "temp");
            
             this.timer2.Enabled = true;
         }
@@ -228,10 +228,10 @@ namespace Exportppt
         private string ResizeImage(string file,int index)
         {
             string newfilename="_";
-            string saveImagePath = tempfilepath + "\\" + Path.GetFileName(file);
+            string saveImagePath = Path.Combine(tempfilepath, Path.GetFileName(file));
             while(File.Exists(saveImagePath))
             {
-                saveImagePath = tempfilepath + "\\" + newfilename+Path.GetFileName(file);
+                saveImagePath = Path.Combine(tempfilepath, newfilename+Path.GetFileName(file));
                 newfilename+="_";
             }
             int newWidth=0;
@@ -328,7 +328,7 @@ namespace Exportppt
         }
         private void run()
         {
-            cp.PPt_Template = Application.StartupPath + "\\tools\\Balloons.pot";
+            cp.PPt_Template = Path.Combine(Application.StartupPath, "tools", "Balloons.pot");
             
             try
             {
