@@ -36,11 +36,10 @@ namespace _galviVio.Manager
                     {
                         imagePart.FeedData(stream);
                     }
-                    double scale;
                     long width, height;
                     using (Image image = Image.FromFile(photo))
                     {
-                        scale = Math.Min((double)slideWidth / image.Width, (double)slideHeight / image.Height);
+                        double scale = Math.Min((double)slideWidth / image.Width, (double)slideHeight / image.Height);
                         width = (long)(image.Width * scale);
                         height = (long)(image.Height * scale);
                     }
