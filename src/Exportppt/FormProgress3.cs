@@ -120,6 +120,7 @@ namespace Exportppt
             base.Name = "FormProgress3";
             base.StartPosition = FormStartPosition.CenterScreen;
             this.Text = "生成Powerpoint文件中 ...";
+            this.FormClosing += new FormClosingEventHandler(FormProgress3_FormClosing);
             this.FormClosed += new FormClosedEventHandler(FormProgress3_FormClosed);
             this.Load += new EventHandler(FormProgress3_Load);
             panelMiddleCenter.ResumeLayout(false);
@@ -336,12 +337,18 @@ namespace Exportppt
                 if (File.Exists(file))
                 {
                     System.Threading.Thread.Sleep(500);
-                    Process.Start(file);
+                    try
+                    {
+                        Process.Start(file);
+                    }
+                    catch
+                    {
+                    }
                 }
             }
-            catch (Exception)
+            catch (Exception exception)
             {
-
+                this.Invoke(new MethodInvoker(delegate { MessageBox.Show(this, exception.Message, MyLang.ReadEntry("c009", "Common1"), MessageBoxButtons.OK, MessageBoxIcon.Hand); }));
             }
           
             this.BeginInvoke(interfaceHandleForm, new object[] { false });
@@ -360,6 +367,15 @@ namespace Exportppt
             base.Close();
         }
         #endregion
+
+        private void FormProgress3_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            //缩小照片时关闭即取消生成;生成PowerPoint文件时不能关闭,完成后会自动关闭
+            if (this.button1.Enabled)
+                IsFinished = true;
+            else
+                e.Cancel = true;
+        }
 
         private void FormProgress3_FormClosed(object sender, FormClosedEventArgs e)
         {
