@@ -24,7 +24,7 @@ namespace Exportppt
         private Label label1;
         private Button button1;
         private CreatePPT cp = new CreatePPT();
-        private bool IsFinished=false;
+        private bool IsCancelled=false;
         public FormProgress3()
         {
             InitializeComponent();
@@ -36,7 +36,7 @@ namespace Exportppt
             this.file = _file;
             files = _files;
             int length1 = _files.Length;
-            files2 = new string[length1];
+            resizedFiles = new string[length1];
             this.length = _files.Length;
         }
 
@@ -179,14 +179,14 @@ namespace Exportppt
         #region printf
         private int length;
         private string[] files;
-        private string[] files2;
+        private string[] resizedFiles;
         private string file;
         private string tempfilepath;
         private void timer2_Tick(object sender, EventArgs e)
         {
             timer2.Enabled = false;
             StartProcess();
-            if (IsFinished)
+            if (IsCancelled)
             {
                 try
                 {
@@ -214,11 +214,11 @@ namespace Exportppt
             label1.Text=MyLang.ReadEntry("f065", "form");
             for (int i = 0; i < files.Length; i++)
             {
-                if (IsFinished)
+                if (IsCancelled)
                     return;
                 try
                 {
-                    files2[i] = ResizeImage(files[i], i); ;
+                    resizedFiles[i] = ResizeImage(files[i], i); ;
                 }catch{
                 
                 }
@@ -228,12 +228,12 @@ namespace Exportppt
         }
         private string ResizeImage(string file,int index)
         {
-            string newfilename="_";
+            string prefix="_";
             string saveImagePath = Path.Combine(tempfilepath, Path.GetFileName(file));
             while(File.Exists(saveImagePath))
             {
-                saveImagePath = Path.Combine(tempfilepath, newfilename+Path.GetFileName(file));
-                newfilename+="_";
+                saveImagePath = Path.Combine(tempfilepath, prefix+Path.GetFileName(file));
+                prefix+="_";
             }
             int newWidth=0;
             int newHeight=0;
@@ -283,29 +283,29 @@ namespace Exportppt
                 }
             }
             
-            Size size1 = new Size(sourceImage.Width, sourceImage.Height);
-            if ((size1.Width > 1280) || (size1.Height > 960))
+            Size size = new Size(sourceImage.Width, sourceImage.Height);
+            if ((size.Width > 1280) || (size.Height > 960))
             {
-                float Scale1 = Math.Min(((float)1280) / ((float)size1.Width), ((float)960) / ((float)size1.Height));
-                newWidth = Convert.ToInt16(size1.Width * Scale1);
-                newHeight = Convert.ToInt16(size1.Height * Scale1);
+                float scale = Math.Min(((float)1280) / ((float)size.Width), ((float)960) / ((float)size.Height));
+                newWidth = Convert.ToInt16(size.Width * scale);
+                newHeight = Convert.ToInt16(size.Height * scale);
             }
             else
             {
-                newWidth = size1.Width;
-                newHeight = size1.Height;
+                newWidth = size.Width;
+                newHeight = size.Height;
             }
             
-            Image _tempfile = DoResize(sourceImage, new Size(newWidth, newHeight));
+            Image resizedImage = DoResize(sourceImage, new Size(newWidth, newHeight));
             sourceImage.Dispose();
             sourceImage = null;
             ImageCodecInfo[] info = ImageCodecInfo.GetImageEncoders();
             EncoderParameters ep = new EncoderParameters(1);
             ep.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Quality, 90L);
 
-            _tempfile.Save(saveImagePath, info[1], ep);
-            _tempfile.Dispose();
-            _tempfile = null;
+            resizedImage.Save(saveImagePath, info[1], ep);
+            resizedImage.Dispose();
+            resizedImage = null;
             return saveImagePath;
         }
         private Bitmap DoResize(Image image, Size _size)
@@ -333,7 +333,7 @@ namespace Exportppt
             
             try
             {
-                cp.ShowPresentation(files2, file);
+                cp.ShowPresentation(resizedFiles, file);
                 if (File.Exists(file))
                 {
                     System.Threading.Thread.Sleep(500);
@@ -372,7 +372,7 @@ namespace Exportppt
         {
             //缩小照片时关闭即取消生成;生成PowerPoint文件时不能关闭,完成后会自动关闭
             if (this.button1.Enabled)
-                IsFinished = true;
+                IsCancelled = true;
             else
                 e.Cancel = true;
         }
@@ -387,7 +387,7 @@ namespace Exportppt
         {
             if (MessageBox.Show(MyLang.ReadEntry("f066","form"), MyLang.ReadEntry("c007", "Common1"), MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
                 return;
-            IsFinished = true;
+            IsCancelled = true;
 
         }
     }
