@@ -35,7 +35,7 @@ namespace Exportppt
             this.InitializeComponent();
             this.files = _files;
             this.textBox1.Text = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "Myppt.ppt");
-            this.label1.Text = _files.Length + "" + MyLang.ReadEntry("c041", "Common1");
+            this.label1.Text = _files.Length + MyLang.ReadEntry("c041", "Common1");
         }
 
         private void button1_Click(object sender, EventArgs e)
@@ -79,7 +79,7 @@ namespace Exportppt
             }
             catch (Exception exception)
             {
-                MessageBox.Show("" + exception.Message, MyLang.ReadEntry("c009", "Common1"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                MessageBox.Show(exception.Message, MyLang.ReadEntry("c009", "Common1"), MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
         }
 

@@ -35,8 +35,7 @@ namespace Exportppt
             this.label2.Text = _file;
             this.file = _file;
             files = _files;
-            int length1 = _files.Length;
-            resizedFiles = new string[length1];
+            resizedFiles = new string[_files.Length];
             this.length = _files.Length;
         }
 
@@ -172,7 +171,7 @@ namespace Exportppt
         public void UpdateValue(int i, int length)
         {
             //进度值计算 
-            this.progressBar1.Value = (int)Convert.ToInt16(100f * (i + 1) / length);
+            this.progressBar1.Value = Convert.ToInt16(100f * (i + 1) / length);
             Application.DoEvents();
         }
         #endregion
@@ -218,7 +217,7 @@ namespace Exportppt
                     return;
                 try
                 {
-                    resizedFiles[i] = ResizeImage(files[i], i); ;
+                    resizedFiles[i] = ResizeImage(files[i], i);
                 }catch{
                 
                 }
@@ -245,7 +244,7 @@ namespace Exportppt
                 if (n == 0)
                 {
                     cpsd.GetCompression();
-                    sourceImage = Image.FromHbitmap(cpsd.GetHBitmap()) as Bitmap;
+                    sourceImage = Image.FromHbitmap(cpsd.GetHBitmap());
                 }
 
             }
@@ -286,7 +285,7 @@ namespace Exportppt
             Size size = new Size(sourceImage.Width, sourceImage.Height);
             if ((size.Width > 1280) || (size.Height > 960))
             {
-                float scale = Math.Min(((float)1280) / ((float)size.Width), ((float)960) / ((float)size.Height));
+                float scale = Math.Min(1280f / size.Width, 960f / size.Height);
                 newWidth = Convert.ToInt16(size.Width * scale);
                 newHeight = Convert.ToInt16(size.Height * scale);
             }

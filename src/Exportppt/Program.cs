@@ -17,9 +17,7 @@ namespace Exportppt
             if (args.Length > 0)
             {
 
-                string _arg = args[0];
-                string[] _files; 
-                _files=Regex.Split(_arg, ">>", RegexOptions.IgnoreCase);
+                string[] _files = Regex.Split(args[0], ">>", RegexOptions.IgnoreCase);
                 for (int i = 0; i < _files.Length; i++)
                 {
                     _files[i] = _files[i].Replace("*", " ");
